@@ -1,5 +1,4 @@
 using Rendanix.DataAccess.Abstractions;
-using Furion.DatabaseAccessor;
 using Rendanix.Model;
 using Rendanix.Model.Dictionaries;
 using SqlSugar;

@@ -259,7 +259,7 @@ public partial class DictionaryItemService
         return await _repositoryCategory.AsQueryable()
             .LeftJoin<Rendanix.Model.Dictionaries.DictionaryItem>((u, a) => u.Id == a.CategoryId)
             .WhereIF(request != null && !string.IsNullOrWhiteSpace(request.Code), u => u.Code == request.Code)
-            .WhereIF(request.Status.HasValue, (u, a) => (u.Status == (int)BaseStatus.Normal && a.Status == (int)BaseStatus.Normal) || (u.Status == (int)BaseStatus.Normal && a.Status == (int)BaseStatus.Disable) || (u.Status == (int)BaseStatus.Disable && a.Status == (int)BaseStatus.Disable))
+            .WhereIF(request.Status.HasValue, (u, a) => (u.Status == BaseStatus.Normal && a.Status == BaseStatus.Normal) || (u.Status == BaseStatus.Normal && a.Status == BaseStatus.Disable) || (u.Status == BaseStatus.Disable && a.Status == BaseStatus.Disable))
             .OrderBy((u, a) => new { OrderNo = a.OrderNo, Code = a.Code })
             .Select((u, a) => a).Select<DictionaryItemResponse>()
             .ToListAsync(cancellationToken);
