@@ -1,10 +1,10 @@
 using Microsoft.Extensions.DependencyInjection;
 using Rendanix.DataAccess.Abstractions;
+using Rendanix.Model;
 using Rendanix.Model.Request;
 using Rendanix.Model.Response;
 using SqlSugar;
 using System.Reflection;
-using Rendanix.Model;
 
 namespace Rendanix.DataAccess.SqlSugar;
 

@@ -141,11 +141,11 @@ internal class SugarQueryable<T> : ISugarQueryable<T>
     {
         var on = joinExpression.Compile();
         var right = _client.Rows(typeof(T2)).Cast<T2>().ToList();
-        return new SugarQueryable<T, T2>(_rows.SelectMany(left =>
+        return new SugarQueryable<T, T2>(_client, _rows.SelectMany(left =>
         {
             var matches = right.Where(row => SqlSugarClient.Safe(() => on(left, row))).ToList();
             return matches.Count > 0 ? matches.Select(row => (left, row)) : new[] { (left, new T2()) };
-        }), _client);
+        }));
     }
 
     public Task<int> CountAsync(CancellationToken cancellationToken = default) => Task.FromResult(_rows.Count());
@@ -165,10 +165,10 @@ internal class SugarQueryable<T, T2> : ISugarQueryable<T, T2>
     private readonly SqlSugarClient _client;
     private IEnumerable<(T, T2)> _rows;
 
-    public SugarQueryable(IEnumerable<(T, T2)> rows, SqlSugarClient client)
+    public SugarQueryable(SqlSugarClient client, IEnumerable<(T, T2)> rows)
     {
-        _rows = rows;
         _client = client;
+        _rows = rows;
     }
 
     public ISugarQueryable<T, T2> WhereIF(bool isWhere, Expression<Func<T, bool>> expression)
