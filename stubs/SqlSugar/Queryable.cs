@@ -111,12 +111,9 @@ internal class SugarQueryable<T> : ISugarQueryable<T>
 
     public ISugarQueryable<T> Includes<TReturn>(Expression<Func<T, TReturn>> include)
     {
-        var navigation = ((MemberExpression)include.Body).Member.Name;
-        _rows = _rows.ToList();
-        foreach (var row in _rows)
-        {
-            _client.Include(row, navigation);
-        }
+        var rows = _rows.ToList();
+        _client.Include(typeof(T), rows.Cast<object>(), ((MemberExpression)include.Body).Member.Name);
+        _rows = rows;
         return this;
     }
 

@@ -76,20 +76,24 @@ public class SqlSugarClient
     }
 
     /// <summary>
-    /// 填充一对多导航属性: 下级表中 Navigate.Name 字段等于本行主键的行
+    /// 填充一对多导航属性: 下级表(只读一次)中 Navigate.Name 字段等于本行主键的行
     /// </summary>
-    internal void Include(object row, string name)
+    internal void Include(Type type, IEnumerable<object> rows, string name)
     {
-        var navigation = row.GetType().GetProperty(name);
+        var navigation = type.GetProperty(name);
         var itemType = navigation.PropertyType.GetGenericArguments()[0];
         var field = itemType.GetProperty(navigation.GetCustomAttribute<Navigate>().Name);
-        var key = PrimaryKey(row.GetType()).GetValue(row);
-        var items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(itemType));
-        foreach (var item in Rows(itemType).Where(item => Equals(field.GetValue(item), key)))
+        var key = PrimaryKey(type);
+        var children = Rows(itemType);
+        foreach (var row in rows)
         {
-            items.Add(item);
+            var items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(itemType));
+            foreach (var item in children.Where(item => Equals(field.GetValue(item), key.GetValue(row))))
+            {
+                items.Add(item);
+            }
+            navigation.SetValue(row, items);
         }
-        navigation.SetValue(row, items);
     }
 
     private static object Copy(object row) => CloneMethod.Invoke(row, null);
