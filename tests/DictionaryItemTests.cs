@@ -34,7 +34,7 @@ public class DictionaryItemTests : ProgramTests
     private Task<List<DictionaryItemResponse>> ListAsync(long categoryId, string code = null)
         => GetAsync<List<DictionaryItemResponse>>($"dictionary-item/list?CategoryId={categoryId}&Code={code}");
 
-    private Task<DictionaryResponse> GetByIdAsync(long id) => GetAsync<DictionaryResponse>($"dictionary-item/get?Id={id}");
+    private Task<DictionaryItemResponse> GetByIdAsync(long id) => GetAsync<DictionaryItemResponse>($"dictionary-item/get?Id={id}");
 
     [Fact]
     public async Task Page_list_get_and_GetListAsync_read_the_items()

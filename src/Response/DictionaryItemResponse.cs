@@ -77,10 +77,3 @@ public class DictionaryItemResponse
     /// </summary>
     public DateTime? ModifyTime { get; set; }
 }
-
-/// <summary>
-/// 系统字典值(单条)
-/// </summary>
-public class DictionaryResponse : DictionaryItemResponse
-{
-}

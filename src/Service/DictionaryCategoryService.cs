@@ -22,7 +22,6 @@ namespace Rendanix.Dictionary.Service;
 /// 系统字典类别服务类
 /// </summary>
 [DisplayName("系统字典类别服务类"), ApiDescriptionSettings("Dictionary", Module = "dict", Order = 430)]
-[AllowAnonymous]
 public class DictionaryCategoryService : IDynamicApiController, IDictionaryCategoryService, IService, ITransient, IPrivateDependency
 {
     private readonly ISqlSugarRepository<DictionaryCategory> _repository;
@@ -127,7 +126,7 @@ public class DictionaryCategoryService : IDynamicApiController, IDictionaryCateg
             throw Oops.Oh(ErrorCode.PARAM_INVALID);
         }
 
-        bool result = true;
+        bool result = false;
         var item = await _repository.AsQueryable().FirstAsync(x => x.Id == request.Id, cancellationToken);
         if (item.HasVal())
         {

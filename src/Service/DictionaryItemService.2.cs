@@ -70,9 +70,9 @@ public partial class DictionaryItemService
     /// <returns></returns>
     [ApiDescriptionSettings(Name = "Get"), HttpGet]
     [DisplayName("获取单条系统字典值对象实例")]
-    public virtual Task<DictionaryResponse> GetAsync([FromQuery] KeyDictionaryItemRequest request, CancellationToken cancellationToken = default)
+    public virtual Task<DictionaryItemResponse> GetAsync([FromQuery] KeyDictionaryItemRequest request, CancellationToken cancellationToken = default)
     {
-        return _repository.AsQueryable().Where(x => x.Id == request.Id).Select<DictionaryResponse>().FirstAsync(cancellationToken);
+        return _repository.AsQueryable().Where(x => x.Id == request.Id).Select<DictionaryItemResponse>().FirstAsync(cancellationToken);
     }
 
     /// <summary>
@@ -102,7 +102,7 @@ public partial class DictionaryItemService
     public virtual async Task<bool> SetStatusAsync(SetStatusDictionaryItemRequest request, CancellationToken cancellationToken = default)
     {
         if (!Enum.IsDefined(typeof(BaseStatus), request.Status)) throw Oops.Oh(ErrorCode.invalidStatus);
-        var result = true;
+        var result = false;
 
         var model = await _repository.AsQueryable().FirstAsync(x => x.Id == request.Id, cancellationToken);
 

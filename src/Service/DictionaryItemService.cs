@@ -23,7 +23,6 @@ namespace Rendanix.Dictionary.Service;
 /// </summary>
 [ApiDescriptionSettings("Dictionary", Module = "dict", Order = 420)]
 [DisplayName("系统字典值服务类")]
-[AllowAnonymous]
 public partial class DictionaryItemService : IDynamicApiController, IDictionaryItemService
 {
     #region Properties
