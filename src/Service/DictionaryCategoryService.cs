@@ -278,11 +278,9 @@ public class DictionaryCategoryService : IDynamicApiController, IDictionaryCateg
     [AllowAnonymous, HttpGet, DisplayName("获取系统字典类别分页列表"), ApiDescriptionSettings(Name = "all")]
     public virtual async Task<IEnumerable<DictionaryCategoryItemResponse>> AllAsync(CancellationToken cancellationToken = default)
     {
-        var list = await _repository.AsQueryable().Includes(x => x.Children)
+        return await _repository.AsQueryable().Includes(x => x.Children)
                                     .Select(x => ToResponse(x))
                 .ToListAsync(cancellationToken);
-
-        return list;
     }
 
     private DictionaryCategoryItemResponse ToResponse(DictionaryCategory item)

@@ -40,7 +40,7 @@ public partial class DictionaryItemService
             WhereIF(!string.IsNullOrWhiteSpace(request.Name?.Trim()), u => u.Name.Contains(request.Name)).
             WhereIF(!string.IsNullOrWhiteSpace(request.Code?.Trim()), u => u.Code.Contains(request.Code)).
             WhereIF(!string.IsNullOrWhiteSpace(request.Value?.Trim()), u => u.Value.Contains(request.Value)).
-            OrderBy(u => new { OrderNo = u.OrderNo, Code = u.Code }).ToPagedListAsync<DictionaryItem, DictionaryItemResponse>(request, cancellationToken);
+            OrderBy(u => new { u.OrderNo, u.Code }).ToPagedListAsync<DictionaryItem, DictionaryItemResponse>(request, cancellationToken);
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ public partial class DictionaryItemService
             WhereIF(!string.IsNullOrWhiteSpace(request.Name?.Trim()), u => u.Name.Contains(request.Name)).
             WhereIF(!string.IsNullOrWhiteSpace(request.Code?.Trim()), u => u.Code.Contains(request.Code)).
             WhereIF(!string.IsNullOrWhiteSpace(request.Value?.Trim()), u => u.Value.Contains(request.Value)).
-            OrderBy(u => new { OrderNo = u.OrderNo, Code = u.Code }).Select<DictionaryItemResponse>().
+            OrderBy(u => new { u.OrderNo, u.Code }).Select<DictionaryItemResponse>().
             ToListAsync(cancellationToken);
     }
 
@@ -85,10 +85,9 @@ public partial class DictionaryItemService
     [DisplayName("设置系统字典值")]
     public virtual async Task<bool> SetAsync(SetDictionaryItemRequest request, CancellationToken cancellationToken = default)
     {
-        var flag = request.Id > 0;
-        if (flag) flag = await _repository.IsAnyAsync(x => x.Id == request.Id, cancellationToken);
+        var exists = request.Id > 0 && await _repository.IsAnyAsync(x => x.Id == request.Id, cancellationToken);
 
-        return flag ? await UpdateAsync(request) : (await AddAsync(request)).Success;
+        return exists ? await UpdateAsync(request) : (await AddAsync(request)).Success;
     }
 
     /// <summary>
@@ -142,10 +141,7 @@ public partial class DictionaryItemService
                 request.Data.Id = request.BusinessId;
             }
 
-            var flag = request.Data.Id > 0;
-            if (flag) flag = await _repository.IsAnyAsync(x => x.Id == request.Data.Id, cancellationToken);
-
-            if (flag)
+            if (request.Data.Id > 0 && await _repository.IsAnyAsync(x => x.Id == request.Data.Id, cancellationToken))
             {
                 result = await UpdateAsync(request.Data, cancellationToken)
                     ? SyncResult.Success(request.TableName, request.Id, request.BusinessId) : SyncResult.Fail(request.TableName, request.Id, request.BusinessId);
@@ -165,7 +161,7 @@ public partial class DictionaryItemService
 
         if (result?.SyncStatus == SyncStatus.Success && !string.IsNullOrWhiteSpace(request.ResultEventId))
         {
-            await _serviceProvider.GetService<ICapPublisher>()?.PublishAsync(request.ResultEventId, result, (string)null, cancellationToken);
+            await _serviceProvider.GetService<ICapPublisher>()?.PublishAsync(request.ResultEventId, result, cancellationToken: cancellationToken);
             return true;
         }
 
@@ -260,7 +256,7 @@ public partial class DictionaryItemService
             .LeftJoin<Rendanix.Model.Dictionaries.DictionaryItem>((u, a) => u.Id == a.CategoryId)
             .WhereIF(request != null && !string.IsNullOrWhiteSpace(request.Code), u => u.Code == request.Code)
             .WhereIF(request.Status.HasValue, (u, a) => (u.Status == BaseStatus.Normal && a.Status == BaseStatus.Normal) || (u.Status == BaseStatus.Normal && a.Status == BaseStatus.Disable) || (u.Status == BaseStatus.Disable && a.Status == BaseStatus.Disable))
-            .OrderBy((u, a) => new { OrderNo = a.OrderNo, Code = a.Code })
+            .OrderBy((u, a) => new { a.OrderNo, a.Code })
             .Select((u, a) => a).Select<DictionaryItemResponse>()
             .ToListAsync(cancellationToken);
     }
@@ -277,7 +273,7 @@ public partial class DictionaryItemService
     {
         return await _repository.AsQueryable()
             .WhereIF(categoryId > 0, u => u.CategoryId == categoryId)
-            .OrderBy(u => new { OrderNo = u.OrderNo, Code = u.Code }).Select<DictionaryItemResponse>()
+            .OrderBy(u => new { u.OrderNo, u.Code }).Select<DictionaryItemResponse>()
             .ToListAsync(cancellationToken);
     }
     #endregion
